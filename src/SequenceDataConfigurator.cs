@@ -1,0 +1,6 @@
+namespace BrimerelFisher.Xcalibur.Sequence.Api
+{
+    public partial class SequenceDataConfigurator
+    {
+    }
+}
