@@ -81,7 +81,7 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api
                         info.ColumnWidth[5] = (short)columnDefinition.width;
                         info.TypeToColumnPosition[5] = n;
                         break;
-                    case "vialPosition":
+                    case "vial":
                         info.ColumnWidth[6] = (short)columnDefinition.width;
                         info.TypeToColumnPosition[6] = n;
                         break;

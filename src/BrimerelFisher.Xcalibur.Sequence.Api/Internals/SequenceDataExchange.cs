@@ -8,8 +8,8 @@ using BrimerelFisher.Xcalibur.BrowserSupport;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using BrimerelFisher.Xcalibur.Sequence.Api.Models;
-using BrimerelFisher.Xcalibur.Sequence.Api.Interfaces;
-using static BrimerelFisher.Xcalibur.Sequence.Api.DictionaryDynamicExtension;
+using BrimerelFisher.Xcalibur.Sequence.Api;
+using static BrimerelFisher.Xcalibur.Sequence.Api.Internals.DictionaryDynamicExtension;
 
 namespace BrimerelFisher.Xcalibur.Sequence.Api.Internals
 {
