@@ -150,7 +150,7 @@ namespace BrimerelFisher.Xcalibur.BrowserSupport
 
         private void DeleteRows(int index, int count)
         {
-            Row(index + count - 1);
+            Row(index + count - 1); // the last row to delete must exist before any row goes
             for (var i = 0; i < count; i++)
             {
                 Items.RemoveAt(index);
@@ -162,7 +162,7 @@ namespace BrimerelFisher.Xcalibur.BrowserSupport
         private void FillDown(int startIndex, int endIndex, IEnumerable<string> properties)
         {
             var start = Row(startIndex);
-            Row(endIndex);
+            Row(endIndex); // the end row must exist before any row is filled
             for (var i = startIndex + 1; i <= endIndex; i++)
             {
                 foreach (var property in properties)
