@@ -1,5 +1,6 @@
 using System.Linq;
 using BrimerelFisher.CommonCore.Data.Business;
+using BrimerelFisher.Xcalibur.Sequence.Data;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -68,6 +69,21 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api.Tests
             Assert.Equal(2.5, sample.InjectionVolume);
             Assert.Equal(2, sample.RowNumber);
             Assert.Equal(new[] { "first2", null, null, null, "fifth2" }, sample.UserText);
+        }
+
+        [Fact]
+        public void ConvertBack_ReadsANewSequenceWhoseTextsAreNotSet()
+        {
+            var original = SequenceFactory.Instance.CreateSequenceData();
+            original.Samples.Add(new SampleInformation { SampleId = "S1" });
+
+            var sequence = _configurator.ConvertBack(_configurator.Convert(original, TestSequence.SampleTypes, () => 5, () => 1, () => 100));
+
+            Assert.Equal("S1", Assert.Single(sequence.Samples).SampleId);
+            Assert.Null(sequence.Info.TrayConfiguration);
+            Assert.Null(sequence.Description);
+            Assert.Null(sequence.LastSavedby);
+            Assert.Null(sequence.SequenceFileName);
         }
 
         [Fact]

@@ -26,14 +26,14 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api
                 sequenceInfoEdit.Bracket = (BracketType)(int)sequenceObject.sequenceMetaData.bracket;
 
                 // Get the configuration data.
-                sequenceInfoEdit.TrayConfiguration = sequenceObject.sequenceMetaData.trayConfiguration;
+                sequenceInfoEdit.TrayConfiguration = IsPropertyExist(sequenceObject.sequenceMetaData, "trayConfiguration") ? sequenceObject.sequenceMetaData.trayConfiguration : null;
 
                 // Put in the creation date.
                 sequenceData.CreatedDate = sequenceObject.sequenceMetaData.created;
 
-                sequenceData.Description = sequenceObject.sequenceMetaData.description;
+                sequenceData.Description = IsPropertyExist(sequenceObject.sequenceMetaData, "description") ? sequenceObject.sequenceMetaData.description : null;
 
-                sequenceData.LastSavedby = sequenceObject.sequenceMetaData.lastSavedby;
+                sequenceData.LastSavedby = IsPropertyExist(sequenceObject.sequenceMetaData, "lastSavedby") ? sequenceObject.sequenceMetaData.lastSavedby : null;
 
                 // Get the last edit date.
                 sequenceData.ModifiedDate = sequenceObject.sequenceMetaData.lastEdited;
@@ -42,7 +42,7 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api
                 sequenceData.NumberofSaves = (int)sequenceObject.sequenceMetaData.numberofSaves;
 
                 // Get the FileName
-                sequenceData.SetSequenceFileName(sequenceObject.sequenceMetaData.sequenceFileName);
+                sequenceData.SetSequenceFileName(IsPropertyExist(sequenceObject.sequenceMetaData, "sequenceFileName") ? sequenceObject.sequenceMetaData.sequenceFileName : null);
             }
 
             // Next, the column definitions.
