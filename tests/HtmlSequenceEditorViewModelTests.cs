@@ -88,6 +88,9 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api.Tests
             var modified = new List<bool>();
             viewModel.SequenceModified += (s, e) => modified.Add(e);
 
+            new HtmlSequenceEditorViewModel().InsertCommand.Execute(0);
+            viewModel.DeleteCommand.Execute(Tuple.Create(2, 5));
+            viewModel.FillDownCommand.Execute(Tuple.Create(0, 9, new[] { "comment" }));
             viewModel.InsertCommand.Execute(1);
             viewModel.DeleteCommand.Execute(Tuple.Create(3, 1));
             viewModel.FillDownCommand.Execute(Tuple.Create(0, 2, new[] { "sampleId", "rawFileName", "vial", "comment" }));

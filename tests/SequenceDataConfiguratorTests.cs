@@ -40,6 +40,7 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api.Tests
             Assert.Equal(5.0, (double)injectionVolume["defaultValue"]);
             Assert.Equal(1.0, (double)injectionVolume["editor"]["min"]);
             Assert.Equal(100.0, (double)injectionVolume["editor"]["max"]);
+            Assert.False((bool)injectionVolume["validator"]["isInteger"]);
             Assert.Equal(new[] { "S1", "S2", "S3" }, json["sequenceItems"].Select(s => (string)s["sampleId"]));
         }
 

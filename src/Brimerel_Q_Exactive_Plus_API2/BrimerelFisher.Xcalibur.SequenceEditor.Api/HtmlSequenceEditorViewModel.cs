@@ -308,18 +308,39 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api
 
         private async void InsertCommandExecute(int position)
         {
-            var sampleInfo = new SampleInformation();
-            await _dataExchangeService.InsertRow(position, sampleInfo);
+            try
+            {
+                var sampleInfo = new SampleInformation();
+                await _dataExchangeService.InsertRow(position, sampleInfo);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
         }
 
         private async void DeleteCommandExecute(Tuple<int, int> rowData)
         {
-            await _dataExchangeService.DeleteRows(rowData.Item1, rowData.Item2);
+            try
+            {
+                await _dataExchangeService.DeleteRows(rowData.Item1, rowData.Item2);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
         }
 
         private async void FillDownCommandExecute(Tuple<int, int, string[]> rowData)
         {
-            await _dataExchangeService.FillDown(rowData.Item1, rowData.Item2, rowData.Item3);
+            try
+            {
+                await _dataExchangeService.FillDown(rowData.Item1, rowData.Item2, rowData.Item3);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
         }
     }
 

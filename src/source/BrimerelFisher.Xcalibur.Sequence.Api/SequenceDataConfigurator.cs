@@ -338,7 +338,7 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api
             column.Format = "N2";
             column.Editor = new NumericrEditor() { Min = getInjectionVolumeLow(), Max = getInjectionVolumeHigh(), ShowSpinner = true, Step = 0.01 };
             column.Renderer = new FormattedValueRenderer() { Suffix = " µl"};
-            column.Validator = new NumberRangeValidator() { IsInteger = true, Min = getInjectionVolumeLow(), Max = getInjectionVolumeHigh() };
+            column.Validator = new NumberRangeValidator() { IsInteger = false, Min = getInjectionVolumeLow(), Max = getInjectionVolumeHigh() };
         }
 
 
