@@ -56,6 +56,9 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api
                     break;
 
                 case "InjVol":
+                    column.Name = "injectionVolume";
+                    column.DataType = "Number";
+                    column.Required = true;
                     break;
 
                 case "Level":
