@@ -1,6 +1,0 @@
-namespace BrimerelFisher.Xcalibur.Sequence.Api
-{
-    public partial class SequenceDataConfigurator
-    {
-    }
-}
