@@ -56,13 +56,13 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api
                 columnDefinitions.Add(columnDefinition);
             }
 
-            SequenceItemType sit = new SequenceItemType()
+            SequenceItemType sequenceItemType = new SequenceItemType()
             {
                 Properties = columnDefinitions,
                 Name = "Injection"
             };
-            List<SequenceItemType> sits = new List<SequenceItemType> { sit };
-            config.SequenceItemTypes = sits;
+            List<SequenceItemType> sequenceItemTypes = new List<SequenceItemType> { sequenceItemType };
+            config.SequenceItemTypes = sequenceItemTypes;
             var json = JsonConvert.SerializeObject(
                 config,
                 new JsonSerializerSettings

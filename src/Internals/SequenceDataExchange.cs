@@ -196,24 +196,24 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api.Internals
                 ContractResolver = new CamelCasePropertyNamesContractResolver()
             };
 
-            dynamic x1 = JsonConvert.DeserializeObject<ExpandoObject>(selectionString, settings);
+            dynamic selectionData = JsonConvert.DeserializeObject<ExpandoObject>(selectionString, settings);
 
             var selection = new SequenceGridSelection
             {
-                StartItemIndex = (int)x1.startItemIndex,
-                EndItemIndex = (int)x1.endItemIndex,
-                StartColumnIndex = (int)x1.startColumnIndex,
-                EndColumnIndex = (int)x1.endColumnIndex,
-                SelectedItemCount = (int)x1.startItemIndex != -1 ? Math.Abs((int)x1.endItemIndex - (int)x1.startItemIndex) + 1 : 0,
-                FocusedColumnIndex = (int)x1.focusedCell.columnIndex,
-                FocusedRowIndex = (int)x1.focusedCell.rowIndex,
+                StartItemIndex = (int)selectionData.startItemIndex,
+                EndItemIndex = (int)selectionData.endItemIndex,
+                StartColumnIndex = (int)selectionData.startColumnIndex,
+                EndColumnIndex = (int)selectionData.endColumnIndex,
+                SelectedItemCount = (int)selectionData.startItemIndex != -1 ? Math.Abs((int)selectionData.endItemIndex - (int)selectionData.startItemIndex) + 1 : 0,
+                FocusedColumnIndex = (int)selectionData.focusedCell.columnIndex,
+                FocusedRowIndex = (int)selectionData.focusedCell.rowIndex,
                 SelectedColumns = new Dictionary<int, string>()
             };
 
             int i = 0;
             for (int j = selection.StartColumnIndex; j <= selection.EndColumnIndex; j++)
             {
-                selection.SelectedColumns.Add(j, (string)x1.properties[i].name);
+                selection.SelectedColumns.Add(j, (string)selectionData.properties[i].name);
                 i++;
             }
 
