@@ -234,67 +234,67 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api
                 columnDef.Width = (short) (sequenceData.Info.ColumnWidth[i] * _widthRatio);
                 switch (i)
                 {
-                    case 0:
+                    case (int)Concepts.SampleType:
                         ConfigSampleTypeColumn("SampleType", columnDef, getSampleTypes);
                         break;
-                    case 1:
+                    case (int)Concepts.RawFileName:
                         ConfigColumn("FileName", columnDef);
                         break;
-                    case 2:
+                    case (int)Concepts.SampleId:
                         ConfigColumn("SampleId", columnDef);
                         break;
-                    case 3:
+                    case (int)Concepts.Path:
                         ConfigColumn("Path", columnDef);
                         break;
-                    case 4:
+                    case (int)Concepts.InstrumentMethodFile:
                         ConfigColumn("InstMeth", columnDef);
                         break;
-                    case 5:
+                    case (int)Concepts.ProcessingMethodFile:
                         ConfigColumn("ProcMeth", columnDef);
                         break;
-                    case 6:
+                    case (int)Concepts.VialPosition:
                         ConfigColumn("Position", columnDef);
                         break;
-                    case 7:
+                    case (int)Concepts.InjectionVolume:
                         ConfigInjVolColumn(columnDef, getInjectionVolumeDefault, getInjectionVolumeLow, getInjectionVolumeHigh);
                         break;
-                    case 8:
+                    case (int)Concepts.CalibrationLevel:
                         ConfigColumn("Level", columnDef);
                         break;
-                    case 9:
+                    case (int)Concepts.SampleWeight:
                         ConfigColumn("SampleWeight", columnDef);
                         break;
-                    case 10:
+                    case (int)Concepts.SampleVolume:
                         ConfigColumn("SampleVolume", columnDef);
                         break;
-                    case 11:
+                    case (int)Concepts.IstdAmount:
                         ConfigColumn("IstdAmount", columnDef);
                         break;
-                    case 12:
+                    case (int)Concepts.DilutionFactor:
                         ConfigColumn("DilutionFactor", columnDef);
                         break;
-                    case 13:
+                    case (int)Concepts.UserLabel1:
                         ConfigColumn("UserLabel1", columnDef);
                         break;
-                    case 14:
+                    case (int)Concepts.UserLabel2:
                         ConfigColumn("UserLabel2", columnDef);
                         break;
-                    case 15:
+                    case (int)Concepts.UserLabel3:
                         ConfigColumn("UserLabel3", columnDef);
                         break;
-                    case 16:
+                    case (int)Concepts.UserLabel4:
                         ConfigColumn("UserLabel4", columnDef);
                         break;
-                    case 17:
+                    case (int)Concepts.UserLabel5:
                         ConfigColumn("UserLabel5", columnDef);
                         break;
-                    case 18:
+                    case (int)Concepts.Comment:
                         ConfigColumn("Comment", columnDef);
                         break;
-                    case 19:
+                    case (int)Concepts.SampleName:
                         ConfigColumn("SampleName", columnDef);
                         break;
-                    case 20:
+                    case (int)Concepts.CalibrationFile:
                         ConfigColumn("CalibrationFile", columnDef);
                         break;
                     default:

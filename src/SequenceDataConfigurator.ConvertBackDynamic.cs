@@ -58,88 +58,88 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api
                 switch ((string)columnDefinition.name)
                 {
                     case "sampleType":
-                        info.ColumnWidth[0] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[0] = n;
+                        info.ColumnWidth[(int)Concepts.SampleType] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.SampleType] = n;
                         break;
                     case "rawFileName":
-                        info.ColumnWidth[1] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[1] = n;
+                        info.ColumnWidth[(int)Concepts.RawFileName] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.RawFileName] = n;
                         break;
                     case "sampleId":
-                        info.ColumnWidth[2] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[2] = n;
+                        info.ColumnWidth[(int)Concepts.SampleId] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.SampleId] = n;
                         break;
                     case "path":
-                        info.ColumnWidth[3] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[3] = n;
+                        info.ColumnWidth[(int)Concepts.Path] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.Path] = n;
                         break;
                     case "instrumentMethodFile":
-                        info.ColumnWidth[4] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[4] = n;
+                        info.ColumnWidth[(int)Concepts.InstrumentMethodFile] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.InstrumentMethodFile] = n;
                         break;
                     case "processingMethodFile":
-                        info.ColumnWidth[5] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[5] = n;
+                        info.ColumnWidth[(int)Concepts.ProcessingMethodFile] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.ProcessingMethodFile] = n;
                         break;
                     case "vial":
-                        info.ColumnWidth[6] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[6] = n;
+                        info.ColumnWidth[(int)Concepts.VialPosition] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.VialPosition] = n;
                         break;
                     case "injectionVolume":
-                        info.ColumnWidth[7] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[7] = n;
+                        info.ColumnWidth[(int)Concepts.InjectionVolume] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.InjectionVolume] = n;
                         break;
                     case "calibrationLevel":
-                        info.ColumnWidth[8] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[8] = n;
+                        info.ColumnWidth[(int)Concepts.CalibrationLevel] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.CalibrationLevel] = n;
                         break;
                     case "sampleWeight":
-                        info.ColumnWidth[9] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[9] = n;
+                        info.ColumnWidth[(int)Concepts.SampleWeight] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.SampleWeight] = n;
                         break;
                     case "sampleVolume":
-                        info.ColumnWidth[10] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[10] = n;
+                        info.ColumnWidth[(int)Concepts.SampleVolume] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.SampleVolume] = n;
                         break;
                     case "istdAmount":
-                        info.ColumnWidth[11] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[11] = n;
+                        info.ColumnWidth[(int)Concepts.IstdAmount] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.IstdAmount] = n;
                         break;
                     case "dilutionFactor":
-                        info.ColumnWidth[12] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[12] = n;
+                        info.ColumnWidth[(int)Concepts.DilutionFactor] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.DilutionFactor] = n;
                         break;
                     case "userLabel1":
-                        info.ColumnWidth[13] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[13] = n;
+                        info.ColumnWidth[(int)Concepts.UserLabel1] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.UserLabel1] = n;
                         break;
                     case "userLabel2":
-                        info.ColumnWidth[14] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[14] = n;
+                        info.ColumnWidth[(int)Concepts.UserLabel2] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.UserLabel2] = n;
                         break;
                     case "userLabel3":
-                        info.ColumnWidth[15] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[15] = n;
+                        info.ColumnWidth[(int)Concepts.UserLabel3] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.UserLabel3] = n;
                         break;
                     case "userLabel4":
-                        info.ColumnWidth[16] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[16] = n;
+                        info.ColumnWidth[(int)Concepts.UserLabel4] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.UserLabel4] = n;
                         break;
                     case "userLabel5":
-                        info.ColumnWidth[17] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[17] = n;
+                        info.ColumnWidth[(int)Concepts.UserLabel5] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.UserLabel5] = n;
                         break;
                     case "comment":
-                        info.ColumnWidth[18] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[18] = n;
+                        info.ColumnWidth[(int)Concepts.Comment] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.Comment] = n;
                         break;
                     case "sampleName":
-                        info.ColumnWidth[19] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[19] = n;
+                        info.ColumnWidth[(int)Concepts.SampleName] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.SampleName] = n;
                         break;
                     case "calibrationFile":
-                        info.ColumnWidth[20] = (short)columnDefinition.width;
-                        info.TypeToColumnPosition[20] = n;
+                        info.ColumnWidth[(int)Concepts.CalibrationFile] = (short)columnDefinition.width;
+                        info.TypeToColumnPosition[(int)Concepts.CalibrationFile] = n;
                         break;
                 }
 
