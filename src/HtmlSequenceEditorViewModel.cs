@@ -310,8 +310,7 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api
         {
             try
             {
-                var sampleInfo = new SampleInformation();
-                await _dataExchangeService.InsertRow(position, sampleInfo);
+                await _dataExchangeService.InsertRow(position, new SampleInformation());
             }
             catch (Exception e)
             {

@@ -18,8 +18,7 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api
 
         public ISequenceData ConvertBack(string json)
         {
-            var newtonsoftExpandoObjectConverter = new Newtonsoft.Json.Converters.ExpandoObjectConverter();
-            dynamic obj = JsonConvert.DeserializeObject<ExpandoObject>(json, newtonsoftExpandoObjectConverter);
+            dynamic obj = JsonConvert.DeserializeObject<ExpandoObject>(json, new Newtonsoft.Json.Converters.ExpandoObjectConverter());
             return ConvertBackDynamic(obj);
         }
 

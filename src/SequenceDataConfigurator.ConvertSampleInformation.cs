@@ -19,8 +19,7 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api
         ///  <returns>New SampleInformation object.</returns>
         public SampleInformation ConvertSampleInformation(string json)
         {
-            var converter = new ExpandoObjectConverter();
-            dynamic result = JsonConvert.DeserializeObject<ExpandoObject>(json, converter);
+            dynamic result = JsonConvert.DeserializeObject<ExpandoObject>(json, new ExpandoObjectConverter());
             var dict = result as IDictionary<string, object>;
             var sampleInformation = new SampleInformation();
             sampleInformation.SampleType = (SampleType)Int32.Parse(result.sampleType.ToString());

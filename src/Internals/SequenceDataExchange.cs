@@ -217,8 +217,7 @@ namespace BrimerelFisher.Xcalibur.Sequence.Api.Internals
                 i++;
             }
 
-            var args = new SelectionChangedArgs(selection);
-            SelectionChanged?.Invoke(this, args);
+            SelectionChanged?.Invoke(this, new SelectionChangedArgs(selection));
         }
 
         public void RaiseIsModifiedChanged(bool modified)
